@@ -198,7 +198,7 @@ public static class Host
             Path("path5", "pyramidRhomb", "staticPyramid", 12, 0, 9, 0, 9, -4),
         };
         Blocker(control.paths[0], "obstacle", 0, 5).AddComponent<obstacle>();
-        Blocker(control.paths[3], "stopper", 9, 5);
+        Blocker(control.paths[3], "stopper", 9, 7.5f);
     }
 
     /// <summary>

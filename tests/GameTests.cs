@@ -144,14 +144,14 @@ public class GameTests
         Assert.Equal(0.95f, ObstacleHeight);
         Do("tap obeliskRhomb");
         Assert.Equal(0.1f, ObstacleHeight);
-        Do("wait 0.5", "tap obeliskRhomb");
+        Do("wait 0.8", "tap obeliskRhomb");
         Assert.Equal(0.95f, ObstacleHeight);
     }
 
     [Fact]
     public void StopperPausesAPieceAndATapResumesItsTrack()
     {
-        Level1("tap obeliskRhomb", "wait 0.5");
+        Level1("tap obeliskRhomb", "wait 0.8");
         GameObject obelisk = Piece("path4");
         Vector3 stopped = obelisk.transform.position;
         Do("wait 0.2");
@@ -160,7 +160,7 @@ public class GameTests
         Assert.False(obelisk.GetComponent<AudioSource>().isPlaying);
         Assert.Null(GameObject.Find("stopper"));
         Do("tap obeliskRhomb");
-        Assert.Equal("1", obelisk.tag);
+        Assert.Equal("2", obelisk.tag);
         Assert.True(obelisk.GetComponent<AudioSource>().isPlaying);
     }
 
@@ -199,7 +199,7 @@ public class GameTests
     [Fact]
     public void FinishingEveryPathSavesTheLevelUnlocksTheNextAndLoadsIt()
     {
-        Level1("tap sfenksRhomb", "wait 1.1", "tap rhomb", "wait 1.1", "tap obeliskRhomb", "wait 0.5", "tap obeliskRhomb", "wait 1");
+        Level1("tap sfenksRhomb", "wait 1.1", "tap rhomb", "wait 1.1", "tap obeliskRhomb", "wait 0.8", "tap obeliskRhomb", "wait 1");
         Assert.Equal(0, PlayerPrefs.GetInt("level2status"));
         Do("tap pyramidRhomb", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt("lastLevelPlayed"));
@@ -250,6 +250,15 @@ public class GameTests
         Assert.All(Enumerable.Range(2, 39), level => Assert.Equal(0, PlayerPrefs.GetInt("level" + level + "status")));
         Assert.Equal(1, PlayerPrefs.GetInt("lastLevelPlayed"));
         Assert.False(GameObject.Find("8").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void UnknownCommandOrNameIsSaidAndChangesNothing()
+    {
+        Assert.Equal("unknown command: jump 1", Host.Command("jump 1"));
+        Assert.Equal("no object named 99", Host.Command("click 99"));
+        Assert.Equal("no object named moon", Host.Command("tap moon"));
+        Assert.Equal("splash", Scene);
     }
 
     [Fact]

@@ -63,14 +63,16 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseButtonUp;
     }
 
+    /// <summary>
+    /// Goes straight down from its origin, as the camera looks.
+    /// </summary>
     public struct Ray
     {
-        public Vector3 origin, direction;
+        public Vector3 origin;
 
-        public Ray(Vector3 origin, Vector3 direction)
+        public Ray(Vector3 origin)
         {
             this.origin = origin;
-            this.direction = direction;
         }
     }
 
@@ -93,16 +95,15 @@ namespace UnityEngine
     /// </summary>
     public class Camera : Behaviour
     {
-        public static Camera main => GameObject.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
+        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
-        public Ray ScreenPointToRay(Vector3 position) => new Ray(new Vector3(position.x, transform.position.y, position.y), new Vector3(0, -1, 0));
+        public Ray ScreenPointToRay(Vector3 position) => new Ray(new Vector3(position.x, transform.position.y, position.y));
     }
 
     public static class Physics
     {
         /// <summary>
-        /// Finds the nearest collider whose unit box lies under the ray's origin, the ray going
-        /// straight down as the camera looks.
+        /// Finds the nearest collider whose unit box lies under the ray's origin.
         /// </summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {

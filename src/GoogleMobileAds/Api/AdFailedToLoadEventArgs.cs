@@ -3,10 +3,9 @@ using System;
 namespace GoogleMobileAds.Api
 {
     /// <summary>
-    /// Why an ad failed to load.
+    /// Event data of an ad that failed to load.
     /// </summary>
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 }
