@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 
 public static class Host
 {
-    public const float Step = 0.02f;
+    const float Step = 0.02f;
 
     public static void Main()
     {

@@ -104,12 +104,7 @@ namespace UnityEngine
         /// </summary>
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponents<T>().Concat(transform.children.SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
-        }
-
-        IEnumerable<T> GetComponents<T>()
-        {
-            return gameObject.components.OfType<T>();
+            return gameObject.components.OfType<T>().Concat(transform.children.SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
         }
     }
 

@@ -109,8 +109,9 @@ namespace UnityEngine
         {
             Collider nearest = Object.FindObjectsOfType<Collider>()
                 .Where(c => Math.Abs(c.transform.position.x - ray.origin.x) <= 0.5f && Math.Abs(c.transform.position.z - ray.origin.z) <= 0.5f)
-                .Where(c => ray.origin.y - c.transform.position.y - 0.5f is >= 0 and var d && d <= maxDistance)
-                .OrderByDescending(c => c.transform.position.y).FirstOrDefault();
+                .Select(c => (collider: c, distance: ray.origin.y - c.transform.position.y - 0.5f))
+                .Where(h => h.distance >= 0 && h.distance <= maxDistance)
+                .OrderBy(h => h.distance).FirstOrDefault().collider;
             hitInfo = new RaycastHit { transform = nearest?.transform };
             return nearest != null;
         }
