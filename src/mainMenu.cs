@@ -46,6 +46,7 @@ public class mainMenu : MonoBehaviour
     {
         DontDestroyOnLoad(this.gameObject);
         PlayerPrefs.SetInt("gameOverCount", 0);
+        PlayerPrefs.SetInt("gameOvered", 0);
 
 
         AudioListener.volume = 10;
@@ -161,8 +162,8 @@ public class mainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Reloads the current level. Every third retry shows the interstitial and replaces it with a
-    /// freshly requested one.
+    /// Reloads the current level. Every third retry shows the interstitial and, once it closes,
+    /// replaces it with a freshly requested one.
     /// </summary>
     public void gameMenuRetry()
     {
@@ -175,12 +176,25 @@ public class mainMenu : MonoBehaviour
         retryTimes++;
         if (retryTimes == 3)
         {
-            geciciReklam.Show();
             retryTimes = 0;
-            geciciReklam.Destroy();
-            geciciReklam = new InterstitialAd("INTERSTITIAL_AD_UNIT_ID");
-            AdRequest geciciReklamRequest = new AdRequest.Builder().Build();
-            geciciReklam.LoadAd(geciciReklamRequest);
+            // A loaded ad shows until the player closes it and is replaced then; one that isn't
+            // loaded is replaced at once.
+            System.EventHandler<System.EventArgs> replace = (sender, args) =>
+            {
+                geciciReklam.Destroy();
+                geciciReklam = new InterstitialAd("INTERSTITIAL_AD_UNIT_ID");
+                AdRequest geciciReklamRequest = new AdRequest.Builder().Build();
+                geciciReklam.LoadAd(geciciReklamRequest);
+            };
+            if (geciciReklam.IsLoaded())
+            {
+                geciciReklam.OnAdClosed += replace;
+                geciciReklam.Show();
+            }
+            else
+            {
+                replace(this, System.EventArgs.Empty);
+            }
         }
         
 

@@ -219,14 +219,16 @@ public class GameTests
     }
 
     [Fact]
-    public void RetryReloadsTheLevelAndTheThirdShowsTheInterstitialAndLoadsANewOne()
+    public void RetryReloadsTheLevelAndTheThirdShowsTheInterstitialReplacedOnceClosed()
     {
         Level1("tap sfenksRhomb", "click gameMenuClose", "click gameMenuRetry");
         Assert.Equal("staticSfenks", Piece("path2").tag);
         Do("click gameMenuClose", "click gameMenuRetry");
         Assert.DoesNotContain("interstitial INTERSTITIAL_AD_UNIT_ID shown", Lines());
-        Do("click gameMenuClose", "click gameMenuRetry");
-        Assert.Equal(new[] { "shown", "destroyed", "created", "loaded" }, Lines()[^4..].Select(l => l.Split(' ', 3)[2]));
+        Do("click gameMenuClose", "click gameMenuRetry", "wait 1");
+        Assert.Equal("interstitial INTERSTITIAL_AD_UNIT_ID shown", Lines().Last());
+        Do("click interstitial");
+        Assert.Equal(new[] { "closed", "destroyed", "created", "loaded" }, Lines()[^4..].Select(l => l.Split(' ', 3)[2]));
         Do("click gameMenuClose", "click gameMenuRetry");
         Assert.Single(Lines(), "interstitial INTERSTITIAL_AD_UNIT_ID shown");
     }

@@ -2,12 +2,14 @@
 // prints every change on the console, so that a run shows what the ads do. No ad is fetched.
 using System;
 using GoogleMobileAds.Api;
+using UnityEngine;
+using UnityEngine.UI;
 
 namespace GoogleMobileAds.Common
 {
     internal class AdNetworkStandIn : IBannerClient, IInterstitialClient
     {
-#pragma warning disable 67 // the network's events; the game subscribes to none
+#pragma warning disable 67 // the network's events; the game subscribes to OnAdClosed alone
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
@@ -19,6 +21,7 @@ namespace GoogleMobileAds.Common
         private string adUnitId;
         private bool loaded;
         private bool destroyed;
+        private GameObject screen;
 
         public void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
@@ -66,11 +69,18 @@ namespace GoogleMobileAds.Common
         }
 
         /// <summary>
-        /// An interstitial shows once, and only when loaded and not destroyed.
+        /// An interstitial shows once, and only when loaded and not destroyed. It covers the game
+        /// until the player clicks its close button, named after it, across scene loads.
         /// </summary>
         public void ShowInterstitial()
         {
             Say(IsLoaded() ? "shown" : "not loaded, not shown");
+            if (IsLoaded())
+            {
+                screen = new GameObject(kind);
+                GameObject.DontDestroyOnLoad(screen);
+                screen.AddComponent<Button>().onClick = Close;
+            }
             loaded = false;
         }
 
@@ -86,8 +96,23 @@ namespace GoogleMobileAds.Common
             Say(("created " + placement).Trim());
         }
 
+        /// <summary>
+        /// A shown interstitial closes when the player closes it, or at once when it is destroyed.
+        /// </summary>
+        private void Close()
+        {
+            if (screen != null)
+            {
+                GameObject.Destroy(screen);
+                screen = null;
+                Say("closed");
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
         private void Destroy()
         {
+            Close();
             destroyed = true;
             loaded = false;
             Say("destroyed");

@@ -1,3 +1,4 @@
+using System;
 using GoogleMobileAds.Common;
 
 namespace GoogleMobileAds.Api
@@ -9,15 +10,23 @@ namespace GoogleMobileAds.Api
     {
         private IInterstitialClient client;
 
+        public event EventHandler<EventArgs> OnAdClosed;
+
         public InterstitialAd(string adUnitId)
         {
             client = new AdNetworkStandIn();
             client.CreateInterstitialAd(adUnitId);
+            client.OnAdClosed += (sender, args) => OnAdClosed?.Invoke(this, args);
         }
 
         public void LoadAd(AdRequest request)
         {
             client.LoadAd(request);
+        }
+
+        public bool IsLoaded()
+        {
+            return client.IsLoaded();
         }
 
         public void Show()
