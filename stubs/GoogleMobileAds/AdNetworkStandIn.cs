@@ -21,7 +21,6 @@ namespace GoogleMobileAds.Common
         private string adUnitId;
         private bool loaded;
         private bool destroyed;
-        private GameObject screen;
 
         public void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
@@ -77,9 +76,14 @@ namespace GoogleMobileAds.Common
             Say(IsLoaded() ? "shown" : "not loaded, not shown");
             if (IsLoaded())
             {
-                screen = new GameObject(kind);
+                GameObject screen = new GameObject(kind);
                 GameObject.DontDestroyOnLoad(screen);
-                screen.AddComponent<Button>().onClick = Close;
+                screen.AddComponent<Button>().onClick = () =>
+                {
+                    GameObject.Destroy(screen);
+                    Say("closed");
+                    OnAdClosed?.Invoke(this, EventArgs.Empty);
+                };
             }
             loaded = false;
         }
@@ -96,23 +100,8 @@ namespace GoogleMobileAds.Common
             Say(("created " + placement).Trim());
         }
 
-        /// <summary>
-        /// A shown interstitial closes when the player closes it, or at once when it is destroyed.
-        /// </summary>
-        private void Close()
-        {
-            if (screen != null)
-            {
-                GameObject.Destroy(screen);
-                screen = null;
-                Say("closed");
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
-            }
-        }
-
         private void Destroy()
         {
-            Close();
             destroyed = true;
             loaded = false;
             Say("destroyed");
